@@ -29,6 +29,8 @@ public class SquarePuzzleManager : MonoBehaviour {
                 isWin = false;
             }
         }
+        if (isWin)
+            controller.Win();
     }
 
     void RotateRandomly()
@@ -48,7 +50,7 @@ public class SquarePuzzleManager : MonoBehaviour {
         isWin = false;
         RotateRandomly();
     }
-    void Await()
+    void Awake()
     {
         controller.onReplayEvent += Replay;
     }
