@@ -1,4 +1,7 @@
-// Stand-in for the ad service: no ads are shown; it records whether the banner would show.
+// Stand-in for the ad service: no ads are shown; it records and logs whether the banner would
+// show.
+using UnityEngine;
+
 public class AdManager
 {
     public static readonly AdManager instance = new AdManager();
@@ -8,5 +11,6 @@ public class AdManager
     public void ShowAdMobBanner(bool show)
     {
         isBannerShown = show;
+        Debug.Log("AdManager: banner " + (show ? "shown" : "hidden"));
     }
 }

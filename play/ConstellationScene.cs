@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Play
+{
+    public static partial class Scenes
+    {
+        static void Constellation()
+        {
+            LevelInterface();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Xunit;
+
+public class MainMenuTests : SceneTest
+{
+    [Fact]
+    public void Placeholder() => Open(0);
+}
