@@ -4,9 +4,37 @@ namespace Play
 {
     public static partial class Scenes
     {
+        /// <summary>
+        /// A block's pivot is the centre of its first cell and its collider covers its cells from
+        /// there, one unit a cell; the generator scales it to the grid.
+        /// </summary>
+        static GameObject Block(string name, int size)
+        {
+            var block = Make<SpriteRenderer>(name);
+            block.sprite = Art(name, size, 1);
+            var collider = block.gameObject.AddComponent<BoxCollider2D>();
+            collider.size = new Vector2(size, 1);
+            collider.offset = new Vector2((size - 1) / 2f, 0);
+            block.gameObject.AddComponent<BoxBlock>();
+            return Engine.Prefab(block.gameObject);
+        }
+
         static void Box()
         {
-            LevelInterface();
+            var manager = Make<BoxManager>("Box");
+            var generator = manager.gameObject.AddComponent<BoxGenerator>();
+            generator.boxRectangle = new Rect(-300, -300, 600, 600);
+            generator.boxWidth = 6;
+            generator.boxHeight = 6;
+            generator.blockPrefab2x1 = Block("Block2x1", 2);
+            generator.blockPrefab3x1 = Block("Block3x1", 3);
+            generator.targetBlockPrefab = Block("TargetBlock", 2);
+            generator.exitPrefab = Engine.Prefab(Make<SpriteRenderer>("Exit").gameObject);
+            generator.exitPrefab.GetComponent<SpriteRenderer>().sprite = Art("Exit", 1, 0.25f);
+            manager.draggingHintPrefab = Engine.Prefab(Make<DraggingHint>("DraggingHint"));
+            manager.draggingHintPrefab.GetComponent<SpriteRenderer>().sprite = Art("Hand");
+            manager.boxDraggingAudioClip = new AudioClip("BoxDragging", 0.3f);
+            manager.controller = LevelInterface();
         }
     }
 }

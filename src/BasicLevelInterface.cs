@@ -19,8 +19,12 @@ public class BasicLevelInterface : MonoBehaviour
 
     const string winMessage = "You got ";
 
+    /// <summary>
+    /// Hides the end panel and lets the game put the level back as it started.
+    /// </summary>
     public void Replay()
     {
+        endPanel.gameObject.SetActive(false);
         if (onReplayEvent != null)
         {
             onReplayEvent();
