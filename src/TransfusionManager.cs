@@ -49,6 +49,7 @@ public class TransfusionManager : MonoBehaviour
 
     public void OnJarDropped(Jar jar)
     {
+        OnShowHint(true);
         foreach (Jar targetJar in jars)
         {
             if (targetJar == jar) continue;

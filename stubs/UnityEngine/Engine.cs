@@ -88,13 +88,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: pointer messages, Start, Update, due invokes and coroutines, trigger
+        /// One frame: Start, pointer messages, Update, due invokes and coroutines, trigger
         /// messages, then destruction and a scene load that were asked for.
         /// </summary>
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            Pointer();
             for (var due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList(); due.Count > 0;
                  due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList())
             {
@@ -105,6 +104,7 @@ namespace UnityEngine
                     Send(b, "Start");
                 }
             }
+            Pointer();
             foreach (var b in behaviours.ToList())
             {
                 if (b.started && IsRunning(b)) Send(b, "Update");
