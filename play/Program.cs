@@ -119,6 +119,7 @@ namespace Play
         static string Describe(GameObject o)
         {
             var shown = "";
+            if (o.transform.eulerAngles.z != 0) shown += " turned " + o.transform.eulerAngles.z.ToString(CultureInfo.InvariantCulture);
             var text = o.GetComponent<Text>();
             if (text != null) shown += " \"" + text.text.Replace("\n", "\\n") + "\"";
             var button = o.GetComponent<Button>();

@@ -31,6 +31,7 @@ public class ScalePan : MonoBehaviour {
   /// Only Light draws a thin line (0.1); Unknown, EqualWeight and Heavy all share the 0.3 width.
   /// </summary>
   void SetWeighingResult (WeighingResult result) {
+    weighingResult = result;
     switch (result) {
       case WeighingResult.Unknown:
       case WeighingResult.EqualWeight:
