@@ -74,9 +74,13 @@ public class Star : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Back where it started, shown, with its lines, and draggable again after a win.
+    /// </summary>
     public void Replay()
     {
         gameObject.SetActive(true);
+        draggableObject.enabled = true;
         transform.position = initialPosition;
         foreach (var edge in edges)
         {
