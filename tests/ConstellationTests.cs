@@ -58,11 +58,13 @@ public class ConstellationTests : SceneTest
     }
 
     [Fact]
-    public void WinStopsTheStars()
+    public void WinStopsTheStarsUntilReplay()
     {
         Open(1);
         Run("drag 0 360 50 0", "drag 200 150 300 300");
         Assert.Equal(new Vector3(200, 150), Find<Star>("Star_1").transform.position);
+        Run("click Replay", "drag 200 150 300 300");
+        Assert.Equal(new Vector3(300, 300), Find<Star>("Star_1").transform.position);
     }
 
     [Fact]
