@@ -172,15 +172,12 @@ public class WitchcraftManager : DroppingManager
                     }
                 }
 
-                if (bottleIsUnique)
+                // Adding stops once the extra ingredients fill every bottle slot; the search for
+                // the potion goes on.
+                if (bottleIsUnique && ingredientsCount < bottles.Length)
                 {
                     ingredients.Add(i);
                     ++ingredientsCount;
-                    // Adding stops once the extra ingredients fill every bottle slot.
-                    if (bottles.Length <= ingredientsCount)
-                    {
-                        break;
-                    }
                 }
             }
         }
