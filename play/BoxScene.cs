@@ -10,13 +10,12 @@ namespace Play
         /// </summary>
         static GameObject Block(string name, int size)
         {
-            var block = Make<SpriteRenderer>(name);
-            block.sprite = Art(name, size, 1);
-            var collider = block.gameObject.AddComponent<BoxCollider2D>();
+            var block = Sprite(name, size, 1);
+            var collider = block.AddComponent<BoxCollider2D>();
             collider.size = new Vector2(size, 1);
             collider.offset = new Vector2((size - 1) / 2f, 0);
-            block.gameObject.AddComponent<BoxBlock>();
-            return Engine.Prefab(block.gameObject);
+            block.AddComponent<BoxBlock>();
+            return Engine.Prefab(block);
         }
 
         static void Box()
@@ -29,10 +28,8 @@ namespace Play
             generator.blockPrefab2x1 = Block("Block2x1", 2);
             generator.blockPrefab3x1 = Block("Block3x1", 3);
             generator.targetBlockPrefab = Block("TargetBlock", 2);
-            generator.exitPrefab = Engine.Prefab(Make<SpriteRenderer>("Exit").gameObject);
-            generator.exitPrefab.GetComponent<SpriteRenderer>().sprite = Art("Exit", 1, 0.25f);
-            manager.draggingHintPrefab = Engine.Prefab(Make<DraggingHint>("DraggingHint"));
-            manager.draggingHintPrefab.GetComponent<SpriteRenderer>().sprite = Art("Hand");
+            generator.exitPrefab = Engine.Prefab(Sprite("Exit", 1, 0.25f));
+            manager.draggingHintPrefab = Engine.Prefab(Sprite("DraggingHint", 60, 60).AddComponent<DraggingHint>());
             manager.boxDraggingAudioClip = new AudioClip("BoxDragging", 0.3f);
             manager.controller = LevelInterface();
         }

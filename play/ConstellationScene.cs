@@ -56,12 +56,5 @@ namespace Play
             tutorial.moveTargetPrefab = Engine.Prefab(target);
             tutorial.draggingHintPrefab = Engine.Prefab(Sprite("DraggingHint", 60, 60).AddComponent<DraggingHint>());
         }
-
-        static GameObject Sprite(string name, float width, float height)
-        {
-            var sprite = Make<SpriteRenderer>(name);
-            sprite.sprite = Art(name, width, height);
-            return sprite.gameObject;
-        }
     }
 }

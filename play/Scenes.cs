@@ -59,6 +59,13 @@ namespace Play
         /// </summary>
         static Sprite Art(string name, float width = 1, float height = 1) => new Sprite(name, new Vector2(width, height));
 
+        static GameObject Sprite(string name, float width, float height)
+        {
+            var sprite = Make<SpriteRenderer>(name);
+            sprite.sprite = Art(name, width, height);
+            return sprite.gameObject;
+        }
+
         static void Camera() => Make<Camera>("Main Camera");
 
         /// <summary>

@@ -16,12 +16,10 @@ namespace Play
             var generator = manager.GetComponent<TransfusionGenerator>();
             manager.controller = LevelInterface();
             manager.pouringAudioClip = new AudioClip("Pouring", 1);
-            manager.draggingHintPrefab = Engine.Prefab(Make<DraggingHint>("DraggingHint"));
-            manager.draggingHintPrefab.GetComponent<SpriteRenderer>().sprite = Art("DraggingHand", 80, 80);
+            manager.draggingHintPrefab = Engine.Prefab(Sprite("DraggingHint", 60, 60).AddComponent<DraggingHint>());
             generator.parentTransform = Make("Jars").transform;
 
-            var jar = Engine.Prefab(Make<Jar>("Jar"));
-            jar.gameObject.AddComponent<SpriteRenderer>().sprite = Art("Jar", 200, 300);
+            var jar = Engine.Prefab(Sprite("Jar", 200, 300).AddComponent<Jar>());
             // Narrower than the 250 between jars 1 and 2, lower than the 380 between the rows.
             jar.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(200, 300);
             jar.gameObject.AddComponent<Common.DraggableObject>();

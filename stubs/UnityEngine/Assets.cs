@@ -93,7 +93,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var value) ? value : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteAll() => Values.Clear();
         public static void Save() => File.WriteAllLines(fileName, Values.Select(p => p.Key + "=" + p.Value));
     }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public override string ToString() => ((Vector3)this).ToString();
     }
 
     public struct Vector3
@@ -66,7 +65,6 @@ namespace UnityEngine
         public Vector3 eulerAngles => new Vector3(0, 0, (angle % 360 + 360) % 360);
 
         public static Quaternion Euler(Vector3 euler) => new Quaternion { angle = euler.z };
-        public static Quaternion Euler(float x, float y, float z) => Euler(new Vector3(x, y, z));
         public static Quaternion AngleAxis(float angle, Vector3 axis) => new Quaternion { angle = angle * axis.z };
         public static Quaternion Inverse(Quaternion q) => new Quaternion { angle = -q.angle };
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { angle = a.angle + b.angle };
@@ -130,9 +128,6 @@ namespace UnityEngine
 
         public bool Intersects(Bounds other) =>
             min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y;
-
-        public bool Contains(Vector3 point) =>
-            point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y;
     }
 
     public struct Color
@@ -179,6 +174,5 @@ namespace UnityEngine
         /// The maximum is excluded, as in Unity's integer Range.
         /// </summary>
         public static int Range(int min, int max) => generator.Next(min, max);
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Graphic : MonoBehaviour
     {
-        public Color color = Color.white;
-
         public RectTransform rectTransform => GetComponent<RectTransform>();
     }
 
