@@ -139,7 +139,7 @@ namespace Play
             {
                 shown += line.enabled ? " line " + line.GetPosition(0) + "-" + line.GetPosition(1) : " line (hidden)";
                 shown += " width " + line.startWidth.ToString(CultureInfo.InvariantCulture);
-                shown += " colour " + string.Join("-", line.colorGradient.colorKeys.Select(k => Hex(k.color)));
+                if (line.colorGradient.colorKeys.Length > 0) shown += " colour " + string.Join("-", line.colorGradient.colorKeys.Select(k => Hex(k.color)));
             }
             return shown;
         }
