@@ -106,7 +106,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1 / 60f;
-        public static float time { get; internal set; }
+        internal static float time;
     }
 
     public static class Input
