@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,10 +26,22 @@ namespace Play
             PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// A scene that plays levels opens the first level it plays, as the level select would;
+        /// any other scene is loaded as it is.
+        /// </summary>
         public static void Start(string scene)
         {
             Scenes.Register();
-            Engine.Load(scene);
+            int id = Array.FindIndex(LevelList.Levels(), level => level.path == scene);
+            if (id >= 0)
+            {
+                PlayerPrefManager.LoadLevelById(id, false);
+            }
+            else
+            {
+                Engine.Load(scene);
+            }
             Engine.Frame();
         }
 

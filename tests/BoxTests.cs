@@ -2,6 +2,7 @@ using System.Linq;
 using Common;
 using Play;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class BoxTests : SceneTest
@@ -39,8 +40,10 @@ public class BoxTests : SceneTest
     [InlineData(103)]
     public void LevelThatBreaksTheFormatIsRefused(int file)
     {
+        Player.Start("Scenes/MainMenu");
         LevelParams.Instance().levelIndex = file;
-        Player.Start("Scenes/Box");
+        SceneManager.LoadScene("Scenes/Box");
+        Engine.Frame();
         Assert.Contains("Error: Error loading level: " + file, output);
         Assert.Equal("", Blocks());
     }

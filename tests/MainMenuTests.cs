@@ -34,6 +34,7 @@ public class MainMenuTests : SceneTest
         PlayerPrefManager.selectedLevelId = 0;
         Run("click Continue");
         Assert.Equal("Scenes/Box", Engine.sceneName);
+        Assert.True(Shown("TargetBlock(Clone)"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Linq;
 using Common;
+using Play;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -66,6 +67,15 @@ public class WitchcraftTests : SceneTest
         Open(5);
         Assert.Equal("You have already brewed Potion of Tranquility", Find<Text>("Message").text);
         Assert.False(Shown("PanelForTwo"));
+    }
+
+    [Fact]
+    public void StartedOnItsOwnTheSceneOpensTheFirstPotionLevel()
+    {
+        Player.Start("Scenes/Witchcraft");
+        Assert.Equal(5, PlayerPrefManager.selectedLevelId);
+        Assert.Equal("You are missing Glacial Ice. Get it first to complete your recipe.",
+            Find<MissingBottlePanel>("MissingBottlePanel").congratsText.text);
     }
 
     [Theory]

@@ -89,21 +89,12 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start, pointer messages, Update, due invokes and coroutines, trigger
-        /// messages, then destruction and a scene load that were asked for.
+        /// messages, then destruction and a scene load that were asked for, started at once.
         /// </summary>
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            for (var due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList(); due.Count > 0;
-                 due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList())
-            {
-                foreach (var b in due)
-                {
-                    if (b.started || !IsRunning(b)) continue;
-                    b.started = true;
-                    Send(b, "Start");
-                }
-            }
+            StartAll();
             Pointer();
             foreach (var b in behaviours.ToList())
             {
@@ -129,6 +120,24 @@ namespace UnityEngine
                 var name = sceneToLoad;
                 sceneToLoad = null;
                 Load(name);
+                StartAll();
+            }
+        }
+
+        /// <summary>
+        /// Start runs on each running behaviour that has not started, those that Start makes included.
+        /// </summary>
+        static void StartAll()
+        {
+            for (var due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList(); due.Count > 0;
+                 due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList())
+            {
+                foreach (var b in due)
+                {
+                    if (b.started || !IsRunning(b)) continue;
+                    b.started = true;
+                    Send(b, "Start");
+                }
             }
         }
 
@@ -317,8 +326,8 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.time + time));
 
         /// <summary>
-        /// Runs the routine at once up to its first yield; it goes on after a frame (null) or after
-        /// the seconds of a WaitForSeconds, and stops when its object is deactivated.
+        /// Runs the routine at once up to its first yield; it goes on the next frame, and stops when
+        /// its object is deactivated.
         /// </summary>
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -333,8 +342,7 @@ namespace UnityEngine
             bool more = false;
             Catch(() => more = coroutine.routine.MoveNext());
             if (!more) coroutines.Remove(coroutine);
-            var wait = coroutine.routine.Current as WaitForSeconds;
-            coroutine.resumeTime = Time.time + (wait is null ? Time.deltaTime / 2 : wait.seconds);
+            coroutine.resumeTime = Time.time + Time.deltaTime / 2;
         }
 
         internal static void Destroy(Object obj, float delay)

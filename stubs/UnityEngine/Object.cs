@@ -148,14 +148,4 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal float resumeTime;
     }
-
-    public class WaitForSeconds
-    {
-        internal float seconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
-    }
 }
