@@ -1,4 +1,4 @@
-// Stand-in for the Amplitude analytics client: it records the key and the user id and logs them
+// Stand-in for the Amplitude analytics client: it records the user id and logs its calls
 // when logging is on; nothing is sent anywhere.
 using UnityEngine;
 
@@ -7,7 +7,6 @@ public class Amplitude
     static Amplitude instance;
 
     public bool logging;
-    public string apiKey;
     public string userId;
 
     public static Amplitude Instance
@@ -21,7 +20,6 @@ public class Amplitude
 
     public void init(string apiKey)
     {
-        this.apiKey = apiKey;
         Log("init");
     }
 

@@ -43,14 +43,14 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current;
-        public GameObject currentSelectedGameObject;
+        GameObject selected;
 
         void OnEnable()
         {
             current = this;
         }
 
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+        public void SetSelectedGameObject(GameObject selected) => this.selected = selected;
     }
 }
 
