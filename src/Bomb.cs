@@ -70,7 +70,7 @@ public class Bomb : MonoBehaviour {
       SoundManager.instance.PlayOneShot(explosionAudioClip);
       renderer.enabled = false;
       // Waits for the explosion sound to finish before checking power, so the bomb stays hidden
-      // but active until then.
+      // but active until then, and shows again if power is left.
       Invoke("DeactivateIfDrained", explosionAudioClip.length);
     }
     if (manager.IsWin()) {
@@ -89,6 +89,8 @@ public class Bomb : MonoBehaviour {
   void DeactivateIfDrained() {
     if (bombPower == 0) {
       gameObject.SetActive(false);
+    } else {
+      renderer.enabled = true;
     }
   }
 }

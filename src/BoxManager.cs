@@ -90,7 +90,7 @@ public class BoxManager : MonoBehaviour {
     model.MoveTo (block, block.transform.position);
     if (!level.isTutorial) {
       SetFocus (block, false);
-    } else if (block.Info.position == level.tutorial [tutorialMoveIndex].toPosition) {
+    } else if (tutorialMoveIndex < level.tutorial.Length && block.Info.position == level.tutorial [tutorialMoveIndex].toPosition) {
       UpdateTutorial (false);
     }
     if (model.IsWin (block)) {

@@ -205,7 +205,7 @@ public class ConstellationManager : MonoBehaviour
         var c = 1f;
         var gradient = new Gradient();
         gradient.SetKeys(
-            new[] {new GradientColorKey(lineEndsColor, 0f), new GradientColorKey(lineCenterColor, 1f)},
+            new[] {new GradientColorKey(lineEndsColor, 0f), new GradientColorKey(lineCenterColor, 0.5f), new GradientColorKey(lineEndsColor, 1f)},
             new[] {new GradientAlphaKey(c, 0F), new GradientAlphaKey(c, 1F)});
 
         lineRenderer.colorGradient = gradient;

@@ -49,6 +49,7 @@ public class MissingBottlePanel : MonoBehaviour {
             bottle.enabled = false;
         } else
         {
+            bottle.enabled = true;
             bottle.sprite = Resources.Load<Sprite>(path);
         }
         fadingWindow.FadeIn();

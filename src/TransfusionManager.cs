@@ -28,7 +28,7 @@ public class TransfusionManager : MonoBehaviour
 
         // Picking up any jar hides the hints first; the tutorial check below runs only while the
         // guide is active.
-        if (!level.isTutorial || tutorialMoveIndex < 0) return;
+        if (!level.isTutorial || tutorialMoveIndex < 0 || tutorialMoveIndex >= level.tutorial.Length) return;
 
         // Picking a jar other than the suggested source ends the guide for good, and its hint
         // object is destroyed.
@@ -66,7 +66,7 @@ public class TransfusionManager : MonoBehaviour
             {
                 SoundManager.instance.PlayOneShot(pouringAudioClip);
 
-                if (level.isTutorial && tutorialMoveIndex >= 0)
+                if (level.isTutorial && tutorialMoveIndex >= 0 && tutorialMoveIndex < level.tutorial.Length)
                 {
                     if (targetJar == jars[level.tutorial[tutorialMoveIndex].moveTo])
                     {

@@ -49,6 +49,19 @@ public class BoxTests : SceneTest
     }
 
     [Fact]
+    public void TargetOnALeftExitStillHoldsItsCellInTheGrid()
+    {
+        Player.Start("Scenes/MainMenu");
+        LevelParams.Instance().levelIndex = 104;
+        SceneManager.LoadScene("Scenes/Box");
+        Engine.Frame();
+        Run("drag -150 50 -350 50", "wait 0.1");
+        Assert.True(Won);
+        Run("drag -250 250 -250 -250");
+        Assert.Equal("0,0 -1,2", Blocks());
+    }
+
+    [Fact]
     public void BlockStopsAtAnotherBlockAndAtTheWall()
     {
         Open(7);

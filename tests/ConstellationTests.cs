@@ -50,6 +50,16 @@ public class ConstellationTests : SceneTest
     }
 
     [Fact]
+    public void BombWithPowerLeftShowsAgainAfterTheExplosion()
+    {
+        Open(6);
+        Find<Bomb>("Bomb_0").bombPower = 2;
+        Run("drag 0 -250 -200 300", "wait 1");
+        Assert.False(Shown("Star_0"));
+        Assert.True(Shown("Bomb_0") && Find<SpriteRenderer>("Bomb_0").enabled);
+    }
+
+    [Fact]
     public void PickingAnotherObjectEndsTheTutorial()
     {
         Open(1);

@@ -16,7 +16,8 @@ public class MainMenuTests : SceneTest
     {
         Player.Start("Scenes/MainMenu");
         Assert.True(Shown("MainMenu") && Shown("Owl") && Shown("ClickingHand") && Shown("Wheel"));
-        Assert.NotNull(Amplitude.Instance.userId);
+        var userId = Amplitude.Instance.userId;
+        Assert.NotNull(userId);
         Assert.False(AdManager.instance.isBannerShown);
         Run("click Levels");
         Assert.Equal(new[] { false, true, false, false }, new[] { "MainMenu", "LevelsMenu", "Owl", "Wheel" }.Select(Shown));
@@ -31,6 +32,7 @@ public class MainMenuTests : SceneTest
         Assert.Equal(1, PlayerPrefManager.selectedLevelId);
         MainMenuManager.Load(MenuId.Main);
         Engine.Frame();
+        Assert.Equal(userId, Amplitude.Instance.userId);
         PlayerPrefManager.selectedLevelId = 0;
         Run("click Continue");
         Assert.Equal("Scenes/Box", Engine.sceneName);

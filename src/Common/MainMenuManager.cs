@@ -41,13 +41,17 @@ namespace Common
             SceneManager.LoadScene("Scenes/MainMenu");
         }
 
+		static string userId;
+
 		public static void InstantiateAmplitude() {
 			Amplitude foo = Amplitude.Instance;
 			foo.logging = true;
 			foo.init("YOUR_AMPLITUDE_API_KEY");
-			// A new random user id is set on each call, so each main menu load reports as a
-			// different user.
-			foo.setUserId(UnityEngine.Random.Range(0, int.MaxValue).ToString());
+			// The random user id is made once, so every main menu load reports the same user.
+			if (userId == null) {
+				userId = UnityEngine.Random.Range(0, int.MaxValue).ToString();
+			}
+			foo.setUserId(userId);
 		}
 
         void Awake()
