@@ -39,44 +39,44 @@ public class BoxModel {
   }
 
   /// <summary>
-  /// Despite the names, forwardDistance counts free cells before the block (toward lower indexes)
-  /// and backwardDistance counts those after it. The target block gets one extra step when the scan
+  /// backwardDistance counts free cells before the block (toward lower indexes) and
+  /// forwardDistance counts those after it. The target block gets one extra step when the scan
   /// stops on the exit, so it can reach the exit cell.
   /// </summary>
   public Rect GetMovingBounds (BoxBlock block) {
     var direction = block.Info.direction;
-    int forwardDistance = -1;
-    int backwardDistance = 0;
+    int backwardDistance = -1;
+    int forwardDistance = 0;
     var iterator = block.Info.position;
-    // The start cell is the block's own, so forwardDistance begins at -1 to cancel it.
+    // The start cell is the block's own, so backwardDistance begins at -1 to cancel it.
     while (iterator.row >= 0 && iterator.col >= 0) {
       if (matrix [iterator.row] [iterator.col] != null && matrix [iterator.row] [iterator.col] != block) {
         break;
       }
-      forwardDistance += 1;
+      backwardDistance += 1;
       iterator -= direction;
     }
     if (block.Info.isTarget && iterator == exit) {
-      forwardDistance += 1;
+      backwardDistance += 1;
     }
     iterator = block.Info.position + block.Info.size * direction;
     while (iterator.row < Height && iterator.col < Width) {
       if (matrix [iterator.row] [iterator.col] != null && matrix [iterator.row] [iterator.col] != block) {
         break;
       }
-      backwardDistance += 1;
+      forwardDistance += 1;
       iterator += direction;
     }
     if (block.Info.isTarget && iterator == exit) {
-      backwardDistance += 1;
+      forwardDistance += 1;
     }
     // The rect has zero size on the locked axis, so clamping into it keeps the block's centre on
     // its row or column.
     var bounds = new Rect (
-      cellSize.x * (block.Info.position.col - direction.x * forwardDistance + 0.5f),
-      -cellSize.y * (block.Info.position.row + direction.y * backwardDistance + 0.5f),
-      direction.x * cellSize.x * (backwardDistance + forwardDistance),
-      direction.y * cellSize.y * (backwardDistance + forwardDistance));
+      cellSize.x * (block.Info.position.col - direction.x * backwardDistance + 0.5f),
+      -cellSize.y * (block.Info.position.row + direction.y * forwardDistance + 0.5f),
+      direction.x * cellSize.x * (forwardDistance + backwardDistance),
+      direction.y * cellSize.y * (forwardDistance + backwardDistance));
     bounds.position += corner;
     return bounds;
   }

@@ -202,11 +202,11 @@ public class ConstellationManager : MonoBehaviour
         lineRenderer.useWorldSpace = false;
 
         lineRenderer.material = lineMaterial;
-        var c = 1f;
+        var alpha = 1f;
         var gradient = new Gradient();
         gradient.SetKeys(
             new[] {new GradientColorKey(lineEndsColor, 0f), new GradientColorKey(lineCenterColor, 0.5f), new GradientColorKey(lineEndsColor, 1f)},
-            new[] {new GradientAlphaKey(c, 0F), new GradientAlphaKey(c, 1F)});
+            new[] {new GradientAlphaKey(alpha, 0F), new GradientAlphaKey(alpha, 1F)});
 
         lineRenderer.colorGradient = gradient;
 

@@ -99,7 +99,7 @@ public class Jar : MonoBehaviour {
     /// <summary>
     /// Return number of that position not filled
     /// </summary>
-    public int AddLiqud(int maxAmountToAdd)
+    public int AddLiquid(int maxAmountToAdd)
     {
         // Returns the overflow rather than discarding it. Example: capacity 5, plenum 3, add 4
         // gives 7, so plenum is clamped to 5 and 2 is returned.

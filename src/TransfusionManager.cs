@@ -57,8 +57,8 @@ public class TransfusionManager : MonoBehaviour
             if (!targetJar.bounds.Intersects(jar.bounds)) continue;
 
             int jarPlenum = jar.plenum;
-            // AddLiqud takes the amount offered and hands back what remains in the source jar.
-            jar.SetPlenum(targetJar.AddLiqud(jar.plenum));
+            // AddLiquid takes the amount offered and hands back what remains in the source jar.
+            jar.SetPlenum(targetJar.AddLiquid(jar.plenum));
 
             // A pour counts only if some liquid moved; when the target is full, the loop keeps
             // looking at the other jars.

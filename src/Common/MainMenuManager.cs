@@ -44,14 +44,14 @@ namespace Common
 		static string userId;
 
 		public static void InstantiateAmplitude() {
-			Amplitude foo = Amplitude.Instance;
-			foo.logging = true;
-			foo.init("YOUR_AMPLITUDE_API_KEY");
+			Amplitude amplitude = Amplitude.Instance;
+			amplitude.logging = true;
+			amplitude.init("YOUR_AMPLITUDE_API_KEY");
 			// The random user id is made once, so every main menu load reports the same user.
 			if (userId == null) {
 				userId = UnityEngine.Random.Range(0, int.MaxValue).ToString();
 			}
-			foo.setUserId(userId);
+			amplitude.setUserId(userId);
 		}
 
         void Awake()
