@@ -131,7 +131,7 @@ public class BoxModel {
   void Fill (BoxGenerator.BlockInfo info, BoxBlock value) {
     var iterator = info.position;
     var direction = info.direction;
-    for (int i = 0, num = info.size; i < num; i++, iterator += direction) {
+    for (int i = 0; i < info.size; i++, iterator += direction) {
       if (iterator.x < 0 || iterator.x >= Width || iterator.y < 0 || iterator.y >= Height) {
         continue;
       }

@@ -87,7 +87,7 @@ public class ConstellationTutorialTracker : MonoBehaviour
         {
             // The target is created once and reused for every later move until deactivation
             // destroys it.
-            var targetObj = (GameObject) Instantiate(moveTargetPrefab, new Vector3(), Quaternion.identity, parentTransform);
+            var targetObj = Instantiate(moveTargetPrefab, new Vector3(), Quaternion.identity, parentTransform);
             targetObj.name = "MoveTarget";
             moveTarget = targetObj.GetComponent<ConstellationMoveTarget>();
         }

@@ -17,7 +17,7 @@ public class SquarePuzzleManager : MonoBehaviour {
             return;
         // Wraps the step from 270 to 0 instead of 360, so the win check below can compare against
         // 0. Example: 180 becomes 270, and 270 becomes 0.
-        float newEuler = (int)button.transform.eulerAngles.z + rotationAngle == 360 ? 0 : button.transform.eulerAngles.z + 90;
+        float newEuler = (int)button.transform.eulerAngles.z + rotationAngle == 360 ? 0 : button.transform.eulerAngles.z + rotationAngle;
         button.transform.eulerAngles = new Vector3(0, 0, newEuler);
         // Win means every piece reads 0 after this turn. Once set, the early return above ignores
         // further taps until Replay clears it.

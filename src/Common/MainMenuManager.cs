@@ -97,7 +97,7 @@ namespace Common
             
             bool isMainMenuActive = menu == "Main";
             clickingHand.SetActive(isMainMenuActive);
-            wheel.SetActive(menu == "Main");
+            wheel.SetActive(isMainMenuActive);
             // The owl stays visible on the Rebirth screen too.
             owl.SetActive(isMainMenuActive || (menu == "Rebirth"));
         }
