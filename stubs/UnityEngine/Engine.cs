@@ -125,12 +125,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Start runs on each running behaviour that has not started, those that Start makes included.
+        /// Start runs on each running behaviour that has not started, those that Start makes
+        /// included.
         /// </summary>
         static void StartAll()
         {
-            for (var due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList(); due.Count > 0;
-                 due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList())
+            List<Behaviour> due;
+            while ((due = behaviours.Where(b => !b.started && b.awoken && IsRunning(b)).ToList()).Count > 0)
             {
                 foreach (var b in due)
                 {

@@ -43,14 +43,13 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current;
-        GameObject selected;
 
         void OnEnable()
         {
             current = this;
         }
 
-        public void SetSelectedGameObject(GameObject selected) => this.selected = selected;
+        public void SetSelectedGameObject(GameObject selected) { }
     }
 }
 
